@@ -1,0 +1,4 @@
+public static class Program {
+	static void Main () {
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LeaderboardController : MonoBehaviour {
+
+	public void showLeaderBoardsUI () {
+		Social.ShowLeaderboardUI ();
+	}
+}
