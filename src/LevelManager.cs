@@ -22,11 +22,11 @@ public class LevelManager : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		// The key "Stickman" is always marked as owned, but FillList and BuyClick look up the
-		// lowercase charText names.
-		PlayerPrefs.SetInt ("Stickman", 1);
-		// Defaults to "Stickman"; the select highlight compares this name exactly, case included.
-		currentPlayer = PlayerPrefs.GetString ("CurrentPlayer", "Stickman");
+		// The first character, "stickman", is always owned, under its charText name as FillList and
+		// BuyClick look it up.
+		PlayerPrefs.SetInt ("stickman", 1);
+		// Defaults to "stickman"; the select highlight compares this name exactly, case included.
+		currentPlayer = PlayerPrefs.GetString ("CurrentPlayer", "stickman");
 		FillList ();
 	}
 	/// <summary>

@@ -39,7 +39,7 @@ public class PlayerAnimator : MonoBehaviour
 	/// /fall.
 	/// </summary>
 	public void LoadPlayerSprite() {
-		string currentPlayer = PlayerPrefs.GetString ("CurrentPlayer", "Stickman");
+		string currentPlayer = PlayerPrefs.GetString ("CurrentPlayer", "stickman");
 		playerRunSprites = Resources.LoadAll<Sprite> (currentPlayer + "/run");
 		playerJumpSprites = Resources.LoadAll<Sprite> (currentPlayer + "/jump");
 		playerDoubleJumpSprites = Resources.LoadAll<Sprite> (currentPlayer + "/roll");
