@@ -39,19 +39,21 @@ public static class Program {
 		string[] words = line.Trim ().Split (' ', 2);
 		string rest = words.Length > 1 ? words [1] : "";
 		string[] send = rest.Split (' ');
+		Button button = UnityEngine.Object.FindObjectsOfType<Button> ().FirstOrDefault (b => b.name == rest);
+		GameObject target = GameObject.Find (send [0]);
 		int frames = 1;
 		float seconds;
 		int number;
-		if (words [0] == "click" && UnityEngine.Object.FindObjectsOfType<Button> ().Any (b => b.name == rest)) {
-			UnityEngine.Object.FindObjectsOfType<Button> ().First (b => b.name == rest).onClick.Invoke ();
+		if (words [0] == "click" && button != null) {
+			button.onClick.Invoke ();
 		} else if (words [0] == "tap" && rest == "") {
 			PlayerLoop.Tap ();
 		} else if (words [0] == "back" && rest == "") {
 			PlayerLoop.Press (KeyCode.Escape);
 		} else if (words [0] == "wait" && float.TryParse (rest, out seconds) && seconds >= 0) {
 			frames = Math.Max (1, (int)Math.Round (seconds / Time.deltaTime));
-		} else if (words [0] == "send" && send.Length == 3 && GameObject.Find (send [0]) != null && int.TryParse (send [2], out number)) {
-			GameObject.Find (send [0]).SendMessage (send [1], number);
+		} else if (words [0] == "send" && send.Length == 3 && target != null && int.TryParse (send [2], out number)) {
+			target.SendMessage (send [1], number);
 		} else {
 			Console.WriteLine (words [0] == "click" ? "no button " + rest + " on the screen" : "unknown command: " + line);
 			return;
