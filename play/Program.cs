@@ -53,7 +53,7 @@ public static class Program {
 		} else if (words [0] == "wait" && float.TryParse (rest, out seconds) && seconds >= 0) {
 			frames = Math.Max (1, (int)Math.Round (seconds / Time.deltaTime));
 		} else if (words [0] == "send" && send.Length == 3 && target != null && int.TryParse (send [2], out number)) {
-			target.SendMessage (send [1], number);
+			target.SendMessage (send [1], send [2]);
 		} else {
 			Console.WriteLine (words [0] == "click" ? "no button " + rest + " on the screen" : "unknown command: " + line);
 			return;

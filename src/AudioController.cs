@@ -26,6 +26,7 @@ public class AudioController : MonoBehaviour {
 		} else {
 			if (instance != this) {
 				Destroy (gameObject);
+				return;
 			}
 		}
 		// "Mute" is 1 for muted and anything else for sound on, read with a default of 0.

@@ -38,6 +38,10 @@ public class PlatformGenerator : MonoBehaviour {
 		platform.transform.rotation = Quaternion.identity;
 		platform.transform.SetParent (listPlatform.transform);
 		platform.SetActive (true);
+		// A coin that was passed by stays on its platform; it is hidden so only the roll places one.
+		foreach (CoinSelect oldCoin in platform.GetComponentsInChildren<CoinSelect> ()) {
+			oldCoin.gameObject.SetActive (false);
+		}
 		// There is a one in three chance of a coin, centred on the platform as its child, so it
 		// moves and hides with it.
 		int isCoin = Random.Range (0, 3);

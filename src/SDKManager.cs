@@ -20,6 +20,7 @@ public class SDKManager : MonoBehaviour/*系统提供的一个基类*/
     }
     void Awake()
     {
+        instance = this;
         // Callbacks are sent to this object by its GameObject name, so the name is forced here and
         // must match what the Android side addresses.
         this.gameObject.name = "SDKManager";
@@ -124,11 +125,11 @@ public class SDKManager : MonoBehaviour/*系统提供的一个基类*/
     {
     }
     //回调事件，广告关闭
-    public void onAdClose(int obj)
+    public void onAdClose(string obj)
     {
         // Only the most recently closed position is kept, overwriting the previous one. Values
         // outside 1 to 8 leave the setting unchanged.
-        switch (obj)
+        switch (int.Parse(obj))
         {
             case 1:
                 PlayerPrefs.SetInt("OffClickAd", 1);
@@ -165,11 +166,11 @@ public class SDKManager : MonoBehaviour/*系统提供的一个基类*/
     {
     }
     //广告被点击后，cpa回调
-    public void onAdClick(int obj)
+    public void onAdClick(string obj)
     {
         // Same as onAdClose, but under the "OnClickAd" key: only the last clicked position is
         // kept, and values outside 1 to 8 are ignored.
-        switch (obj)
+        switch (int.Parse(obj))
         {
             case 1:
                 PlayerPrefs.SetInt("OnClickAd", 1);

@@ -53,17 +53,18 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Shows a registered slot, then calls back through UnitySendMessage as the Java side does.
+		/// Shows a registered slot, then calls back through UnitySendMessage as the Java side does,
+		/// with the position as a string.
 		/// </summary>
 		static void Show (int position, int type) {
 			GameObject receiver = GameObject.Find ("SDKManager");
 			if (slots.ContainsKey (position) && slots [position] == type) {
 				Console.WriteLine ("Android: ad " + position + " shown");
-				receiver.SendMessage ("onAdShow", position);
-				receiver.SendMessage ("onAdClose", position);
+				receiver.SendMessage ("onAdShow", position.ToString ());
+				receiver.SendMessage ("onAdClose", position.ToString ());
 			} else {
 				Console.WriteLine ("Android: ad " + position + " failed");
-				receiver.SendMessage ("onAdFailed", position);
+				receiver.SendMessage ("onAdFailed", position.ToString ());
 			}
 		}
 	}

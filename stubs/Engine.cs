@@ -88,6 +88,14 @@ namespace UnityEngine
 		public bool CompareTag (string value) { return tag == value; }
 		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (); }
 
+		/// <summary>
+		/// Its own and its active children's, as Unity gives them by default.
+		/// </summary>
+		public T[] GetComponentsInChildren<T> () {
+			IEnumerable<T> found = components.OfType<T> ().Concat (transform.children.SelectMany (c => c.gameObject.GetComponentsInChildren<T> ()));
+			return activeInHierarchy ? found.ToArray () : new T[0];
+		}
+
 		public T AddComponent<T> () where T : Component, new () {
 			T component = new T ();
 			component.gameObject = this;
@@ -114,10 +122,15 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Calls a message by name among private and public methods, as Unity does; a component
-		/// without it ignores it.
+		/// without it ignores it, and one whose method takes another type says so and isn't called.
 		/// </summary>
 		internal void Send (string methodName, params object[] args) {
-			GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke (this, args);
+			MethodInfo method = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (method != null && method.GetParameters ().Where ((p, i) => !p.ParameterType.IsInstanceOfType (args [i])).Any ()) {
+				Console.WriteLine ("Unity: failed to call " + methodName + " of " + GetType ().Name);
+			} else {
+				method?.Invoke (this, args);
+			}
 		}
 	}
 

@@ -59,12 +59,13 @@ public class JobTests : IDisposable {
 	}
 
 	/// <summary>
-	/// Right after Play: taps once a platform, at the moments that land the player on the next one.
+	/// Right after Play: taps once a platform, at the moments that land the player on the next one,
+	/// and once more at frame extraTap.
 	/// </summary>
-	string Survive (float seconds, Action eachFrame = null) {
+	string Survive (float seconds, Action eachFrame = null, int extraTap = 0) {
 		output.GetStringBuilder ().Clear ();
 		for (int frame = 1; frame <= seconds / Time.deltaTime; frame++) {
-			if (frame >= 166 && (frame - 166) % 75 == 0) {
+			if (frame >= 166 && (frame - 166) % 75 == 0 || frame == extraTap) {
 				PlayerLoop.Tap ();
 			}
 			PlayerLoop.Step ();
@@ -166,6 +167,13 @@ public class JobTests : IDisposable {
 		Assert.Equal (3 * 15, popupFrames);
 		Assert.Contains ("texts: 最佳分数: 6 | 6 | 6", Do ("wait 0"));
 		Assert.Equal (6, PlayerPrefs.GetInt ("Coin"));
+		// A double jump passes over a coin, which leaves with its platform; when the pool hands the
+		// platform out again, the coin doesn't come back beside the one its roll places.
+		UnityEngine.Random.InitState (2);
+		Launch ();
+		Do ("click Play");
+		Survive (13, () => Assert.DoesNotContain (UnityEngine.Object.FindObjectsOfType<CoinSelect> ().GroupBy (c => c.transform.parent), coins => coins.Count () > 1), 441);
+		Assert.Null (GameObject.Find ("EndMenu"));
 	}
 
 	[Fact]
