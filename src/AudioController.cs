@@ -100,7 +100,7 @@ public class AudioController : MonoBehaviour {
 		sound.PlayOneShot (listAudioClip [5]);
 	}
 
-	public void MusicPause_() {
+	public void MusicPause() {
 		music.Pause ();
 	}
 

@@ -43,7 +43,7 @@ public class PlayerController : MonoBehaviour
 			}
 			isDoubleJump = true;
 		} else {
-			AudioController.Instance.MusicPause_ ();
+			AudioController.Instance.MusicPause ();
 		}
 		if (Input.GetMouseButtonDown (0) && !isDead && GameController.Instance.isPlaying && !isDead) {
 			if (isGround) {
