@@ -52,7 +52,7 @@ public class SDKManager : MonoBehaviour/*系统提供的一个基类*/
         }
     }
 
-    void InitializeAds(string Method,AndroidJavaObject ao,string adId, string openId,int gravity,int limit)//设置传参方法的参数
+    void InitializeAds(string Method,AndroidJavaObject ao,string adId, string openId,int position,int type)//设置传参方法的参数
     {
             // The channel is queried again for every slot. Only "oppo" registers anything; "vivo",
             // "meizu" and any other channel register no ads.
@@ -61,7 +61,7 @@ public class SDKManager : MonoBehaviour/*系统提供的一个基类*/
                 case "oppo":
                     // This calls a static Java method and passes the activity itself as its first
                     // argument, followed by the ad id, open id, slot position and ad type.
-                    ao.CallStatic(Method, ao, adId, openId, gravity, limit);
+                    ao.CallStatic(Method, ao, adId, openId, position, type);
                     break;
                 case "vivo":
                     break;
