@@ -36,7 +36,7 @@ public class LevelManager : MonoBehaviour {
 	public void FillList() {
 		for (int i = 0; i < buttonCharList.Length; i++) {
 			CharButton charButton = buttonCharList [i].GetComponent<CharButton> ();
-			string charName = charList [i].charText.ToString ();
+			string charName = charList [i].charText;
 			// Maps each internal name to the label shown on the button; an unknown name keeps
 			// whatever label was there.
 			switch (charName) {
@@ -106,7 +106,7 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	public void BuyClick(int charID) {
 		int charCoin = charList [charID].coin;
-		string charName = charList [charID].charText.ToString ();
+		string charName = charList [charID].charText;
 		if (PlayerPrefs.GetInt ("Coin") >= charCoin) {
 			PlayerPrefs.SetInt (charName, 1);
 			buttonCharList [charID].GetComponent<CharButton> ().charUnLock.SetActive (false);
@@ -121,7 +121,7 @@ public class LevelManager : MonoBehaviour {
 	/// cleared either way.
 	/// </summary>
 	public void SelectClick(int charID) {
-		string charName = charList [charID].charText.ToString ();
+		string charName = charList [charID].charText;
 		int isLock = PlayerPrefs.GetInt (charName);
 		if (isLock == 1) {
 			PlayerPrefs.SetString ("CurrentPlayer", charName);

@@ -14,7 +14,7 @@ public class ObjectPooler : MonoBehaviour {
 		poolAmount = 5;
 		listPools = new List<GameObject> ();
 		for (int i = 0; i < poolAmount; i++) {
-			GameObject pool = (GameObject)Instantiate (poolObject);
+			GameObject pool = Instantiate (poolObject);
 			pool.SetActive (false);
 			listPools.Add (pool);
 		}
@@ -29,7 +29,7 @@ public class ObjectPooler : MonoBehaviour {
 				return listPools [i];
 			}
 		}
-		GameObject pool = (GameObject)Instantiate (poolObject);
+		GameObject pool = Instantiate (poolObject);
 		pool.SetActive (false);
 		listPools.Add (pool);
 		return pool;
