@@ -122,8 +122,7 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	public void SelectClick(int charID) {
 		string charName = charList [charID].charText;
-		int isLock = PlayerPrefs.GetInt (charName);
-		if (isLock == 1) {
+		if (PlayerPrefs.GetInt (charName) == 1) {
 			PlayerPrefs.SetString ("CurrentPlayer", charName);
 			buttonCharList [charID].GetComponent<CharButton> ().charSelect.SetActive (true);
 			FindObjectOfType<PlayerAnimator> ().LoadPlayerSprite ();

@@ -44,8 +44,7 @@ public class PlatformGenerator : MonoBehaviour {
 		}
 		// There is a one in three chance of a coin, centred on the platform as its child, so it
 		// moves and hides with it.
-		int isCoin = Random.Range (0, 3);
-		if (isCoin == 0) {
+		if (Random.Range (0, 3) == 0) {
 			GameObject coin = coinPooler.getPoolObject ();
 			coin.transform.position = platform.transform.position;
 			coin.transform.rotation = Quaternion.identity;

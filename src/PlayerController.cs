@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
 		} else {
 			AudioController.Instance.MusicPause ();
 		}
-		if (Input.GetMouseButtonDown (0) && !isDead && GameController.Instance.isPlaying && !isDead) {
+		if (Input.GetMouseButtonDown (0) && !isDead && GameController.Instance.isPlaying) {
 			if (isGround) {
 				playerAnimator.PlayerJump ();
 				// Sets the vertical speed outright rather than adding force, so every jump rises
