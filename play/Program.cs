@@ -43,7 +43,6 @@ public static class Program {
 		GameObject target = GameObject.Find (send [0]);
 		int frames = 1;
 		float seconds;
-		int number;
 		if (words [0] == "click" && button != null) {
 			button.onClick.Invoke ();
 		} else if (words [0] == "tap" && rest == "") {
@@ -52,7 +51,7 @@ public static class Program {
 			PlayerLoop.Press (KeyCode.Escape);
 		} else if (words [0] == "wait" && float.TryParse (rest, out seconds) && seconds >= 0) {
 			frames = Math.Max (1, (int)Math.Round (seconds / Time.deltaTime));
-		} else if (words [0] == "send" && send.Length == 3 && target != null && int.TryParse (send [2], out number)) {
+		} else if (words [0] == "send" && send.Length == 3 && target != null && int.TryParse (send [2], out _)) {
 			target.SendMessage (send [1], send [2]);
 		} else {
 			Console.WriteLine (words [0] == "click" ? "no button " + rest + " on the screen" : "unknown command: " + line);
